@@ -71,6 +71,7 @@ namespace GalneZa.Pebble.Client
       DeviceInfo info = null;
       info = new DeviceInfo();
       DeviceInfo_Android.populateDeviceInfo(info);
+      DeviceInfo_IOS.populateDeviceInfo(info);
 
       // If no install referrer callback has arrived yet, the referral data from the device info is
       // used instead and the wait ends.
