@@ -69,20 +69,20 @@ class FacebookScript : MonoBehaviour {
 			    info.FacebookID = token.UserId;
                 info.FirstName = GetField<string>(dict, "first_name");
                 info.LastName = GetField<string>(dict, "last_name");
-                // Graph returns timezone as a number; anything not boxed as float reads as 0.
-                info.Timezone = (int)GetField<float>(dict, "timezone");
+                // Graph returns timezone as a number, which JSON gives as long or double.
+                info.Timezone = (int)System.Convert.ToDouble(GetField<object>(dict, "timezone"));
                 info.Locale = GetField<string>(dict, "locale");
                 info.Gender = GetField<string>(dict, "gender");
 
-                object hometown = GetField<object>(dict, "hometown");
+                IDictionary<string, object> hometown = GetField<IDictionary<string, object>>(dict, "hometown");
                 if (hometown != null)
                 {
-                    info.Hometown = hometown.ToString();
+                    info.Hometown = GetField<string>(hometown, "name");
                 }
-                object location = GetField<object>(dict, "location");
+                IDictionary<string, object> location = GetField<IDictionary<string, object>>(dict, "location");
                 if (location != null)
                 {
-                    info.Location = location.ToString();
+                    info.Location = GetField<string>(location, "name");
                 }
 
                 IDictionary<string, object> ageRange = GetField<IDictionary<string, object>>(dict, "age_range");

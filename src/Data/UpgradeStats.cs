@@ -2,6 +2,7 @@ using GalneZa.Pebble.GameServerNotifications.Messages;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 
@@ -155,7 +156,7 @@ namespace GalneZa.Pebble.Client.Data
     /// </summary>
     public int GetNextAllProfitMultiplier(int currMax)
     {
-      int ret = currMax;
+      int? ret = null;
       foreach (int ID in GetIDs())
       {
         if (getUpgradeType(ID) == UpgradeType.ALL_PROFIT_MULTIPLIER)
@@ -164,21 +165,12 @@ namespace GalneZa.Pebble.Client.Data
           int val = (int)(getValue(ID));
           if (val >= currMax)
           {
-            // ret still equal to currMax means no candidate has been taken yet; a value equal to
-            // currMax is kept, since nothing smaller can qualify.
-            if (ret == currMax)
-            {
-              ret = val;
-            }
-            else
-            {
-              ret = Math.Min(val, ret);
-            }
+            ret = Math.Min(val, ret ?? val);
           }
         }
       }
 
-      return ret;
+      return ret ?? currMax;
     }
 
     public static DiamondUpgradeStats Get
@@ -283,12 +275,11 @@ namespace GalneZa.Pebble.Client.Data
           }
           break;
         case Col.VALUE:
-          // double.Parse uses the current culture, so a decimal point in the file may parse
-          // differently on devices whose locale uses a comma.
-          values[id] = double.Parse(value);
+          // The tables are written with a decimal point, whatever the device's locale.
+          values[id] = double.Parse(value, CultureInfo.InvariantCulture);
           break;
         case Col.COST:
-          costs[id] = double.Parse(value);
+          costs[id] = double.Parse(value, CultureInfo.InvariantCulture);
           break;
       }
     }
