@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-  public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, OSXPlayer, Android, IPhonePlayer }
+  public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
 
   public static class Debug
   {
@@ -62,11 +62,8 @@ namespace UnityEngine
   {
     internal static readonly List<GameObject> scene = new List<GameObject>();
     internal readonly List<MonoBehaviour> components = new List<MonoBehaviour>();
-    public string name;
-
     public GameObject(string name)
     {
-      this.name = name;
       scene.Add(this);
     }
 
