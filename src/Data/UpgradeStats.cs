@@ -156,7 +156,8 @@ namespace GalneZa.Pebble.Client.Data
     /// </summary>
     public int GetNextAllProfitMultiplier(int currMax)
     {
-      int? ret = null;
+      int ret = currMax;
+      bool taken = false;
       foreach (int ID in GetIDs())
       {
         if (getUpgradeType(ID) == UpgradeType.ALL_PROFIT_MULTIPLIER)
@@ -165,12 +166,22 @@ namespace GalneZa.Pebble.Client.Data
           int val = (int)(getValue(ID));
           if (val >= currMax)
           {
-            ret = Math.Min(val, ret ?? val);
+            // taken stays false until the first candidate; a value equal to currMax is kept, since
+            // nothing smaller can qualify.
+            if (!taken)
+            {
+              ret = val;
+              taken = true;
+            }
+            else
+            {
+              ret = Math.Min(val, ret);
+            }
           }
         }
       }
 
-      return ret ?? currMax;
+      return ret;
     }
 
     public static DiamondUpgradeStats Get
