@@ -90,12 +90,7 @@ namespace Facebook.Unity
     private static object Plain(JToken token)
     {
       JObject obj = token as JObject;
-      if (obj != null)
-      {
-        return obj.Properties().ToDictionary(p => p.Name, p => Plain(p.Value));
-      }
-      JArray array = token as JArray;
-      return array != null ? array.Select(Plain).ToList() : ((JValue)token).Value;
+      return obj != null ? obj.Properties().ToDictionary(p => p.Name, p => Plain(p.Value)) : ((JValue)token).Value;
     }
   }
 }
