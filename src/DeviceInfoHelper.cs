@@ -68,8 +68,7 @@ namespace GalneZa.Pebble.Client
 
     public static DeviceInfo getDeviceInfo()
     {
-      DeviceInfo info = null;
-      info = new DeviceInfo();
+      DeviceInfo info = new DeviceInfo();
       DeviceInfo_Android.populateDeviceInfo(info);
       DeviceInfo_IOS.populateDeviceInfo(info);
 
