@@ -9,8 +9,7 @@ class FacebookScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake () {
-        string sceneGraphName = null;
-		FB.Init(onInitComplete, onHideUnity, sceneGraphName);
+		FB.Init(onInitComplete, onHideUnity);
 	}
 
     private void onHideUnity(bool isUnityShown)

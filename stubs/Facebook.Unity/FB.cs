@@ -50,7 +50,7 @@ namespace Facebook.Unity
 
     public static bool IsLoggedIn { get { return profile != null; } }
 
-    public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null, string authResponse = null)
+    public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity)
     {
       onInitComplete();
     }
