@@ -325,7 +325,7 @@ namespace GalneZa.Pebble.Client.Data
     /// <summary>
     /// Counts distinct IDs that have a type, which can be fewer than GetIDs when IDs repeat.
     /// </summary>
-    public int getlenghtOfUpgrades()
+    public int getLengthOfUpgrades()
     {
       return upgradeTypes.Count;
     }
